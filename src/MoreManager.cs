@@ -132,11 +132,11 @@ public class MoreManager : MonoBehaviour {
 	public void getGames(string aaa)
 	{
 		Debug.Log (aaa);
+		string [] installed = aaa.Split(',');
 		for(int i = 0; i < imgs.Length; i++)	
 		{
-			// This is a substring match on the joined id list, so "com.lormelin.tetris" also
-			// matches when only "com.lormelin.tetris2" is present.
-			if(aaa.Contains(appname[i]))
+			// Whole ids only: "com.lormelin.tetris2" installed leaves "com.lormelin.tetris" as it is.
+			if(System.Array.IndexOf(installed, appname[i]) >= 0)
 			{
 				imgs[i].GetComponent<UIButtonMessage>().enabled = false;
 				imgs[i].GetComponent<UIButtonScale>().enabled = false;

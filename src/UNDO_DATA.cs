@@ -1,0 +1,5 @@
+public class UNDO_DATA
+{
+	public static int ballCount;
+	public static int[,] undoBrick;
+}
