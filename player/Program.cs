@@ -162,7 +162,7 @@ public static class Program
 			line += " \"" + label.text.Replace("\n", "\\n") + "\"" + (label.enabled ? "" : " off");
 		UISprite sprite = t.GetComponent<UISprite>();
 		if (sprite != null)
-			line += " [" + sprite.spriteName + " " + sprite.color + "]" + (sprite.enabled ? "" : " off");
+			line += " [" + sprite.spriteName + " " + sprite.color + (sprite.fillAmount < 1 ? " fill " + sprite.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + "]" + (sprite.enabled ? "" : " off");
 		BoxCollider box = t.GetComponent<BoxCollider>();
 		if (box != null && box.enabled)
 			line += " button";

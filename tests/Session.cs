@@ -15,6 +15,14 @@ public class Session : AssemblyLoadContext
 	// A player who has played before today: no daily panel, no review panel.
 	public static readonly string returning = "day=" + today + "\nreview=1\n";
 
+	public const string toTitle = "send MoreManager next";
+	public const string shoot = "press 360 800\nrelease 360 800\nwait 1";
+
+	public static string toStage(int stage)
+	{
+		return toTitle + "\nsend TitleManager goStage\nsend SelectStagePanel setStage " + stage;
+	}
+
 	public readonly string prefs;
 	readonly Assembly player;
 	readonly Assembly game;
