@@ -78,14 +78,14 @@ public class Session : AssemblyLoadContext
 		return text;
 	}
 
-	Type type(string name)
+	public Type type(string name)
 	{
 		return player.GetType(name) ?? game.GetType(name, true);
 	}
 
 	public object call(string typeName, string method, params object[] args)
 	{
-		return type(typeName).GetMethod(method).Invoke(null, args);
+		return type(typeName).GetMethod(method, Array.ConvertAll(args, a => a.GetType())).Invoke(null, args);
 	}
 
 	public dynamic get(string typeName, string field)
