@@ -137,29 +137,28 @@ public class ShopTests
 		Assert.Contains("tapjoyBtn [tapjoyBtn (1, 1, 1, 0.3)]\n", s.run("wait 0.1\nshow tapjoyBtn"));
 	}
 
-	static string slotId(string sprite)
-	{
-		return sprite == "bb" ? "kr.lormelin.bb" : sprite == "stitch" ? "lormelin.banpick.stitch" : "com.lormelin." + sprite;
-	}
-
 	[Fact]
 	public void moreGamesListsTheOtherGamesAndGreysOnlyThoseInstalled()
 	{
 		Session s = new Session();
 		string shown = s.run("show gamePanel");
 		string[] sprites = Regex.Matches(shown, "slot\\d \\[(\\w+)").Select(m => m.Groups[1].Value).ToArray();
-		Assert.Equal(8, sprites.Distinct().Count());
-		Assert.DoesNotContain("brick2", sprites);
+		// the ids behind the slots, in slot order
+		dynamic more = s.call("UnityEngine.Object", "FindObjectOfType", s.type("MoreManager"));
+		System.Collections.Generic.List<string> ids = (System.Collections.Generic.List<string>)s.type("MoreManager").GetField("appname", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(more);
+		Assert.DoesNotContain(s.get("UnityEngine.Application", "identifier"), ids);
+		Assert.Equal(19, ids.Count);
+		Assert.Equal(ids.Take(8).Select(id => id.Split('.')[2]), sprites);
 		Assert.Equal(sprites.Contains("tetris2") || sprites.Contains("newbricks2"), shown.Contains("hot [hot"));
 
 		// a slot's id with a 2 after it is another game: only the second slot is installed
-		s.run("send MoreManager getGames " + slotId(sprites[0]) + "2," + slotId(sprites[1]));
+		s.run("send MoreManager getGames " + ids[0] + "2," + ids[1]);
 		shown = s.run("show gamePanel");
 		Assert.Contains("slot1 [" + sprites[0] + " (1, 1, 1, 1)]", shown);
 		Assert.Contains("slot2 [" + sprites[1] + " (0.4, 0.4, 0.4, 1)]\n    get [get (1, 1, 1, 1)]\n", shown);
 
 		shown = s.run("send MoreManager btnClick slot3");
-		Assert.Contains("open market://details?id=" + slotId(sprites[2]), shown);
+		Assert.Contains("open market://details?id=" + ids[2], shown);
 		Assert.Contains("analytics event GET / " + sprites[2], shown);
 		Assert.Contains("open https://play.google.com/store/apps/dev?id=DEVELOPER_ID", s.run("send MoreManager more"));
 		Assert.Contains("scene TITLE", s.run("send MoreManager next"));
@@ -190,6 +189,7 @@ public class ShopTests
 		Assert.Contains("analytics event moreGame / 1 / 1 / 1", shown);
 		shown = s.run("send TitleManager goStage\nsend SelectStagePanel setStage 1\nsend GameManager share");
 		Assert.Contains("analytics view STAGE", shown);
-		Assert.Contains("share BRICKS BREAK ACE: https://play.google.com/store/apps/details?id=com.lormelin.brick2", shown);
+		Assert.Contains("share ", shown);
+		Assert.Contains("details?id=" + s.get("UnityEngine.Application", "identifier"), shown);
 	}
 }

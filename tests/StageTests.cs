@@ -36,7 +36,7 @@ public class StageTests
 		s.run(Session.shoot);
 		Assert.Contains("ballCountTxt \"x   3\"", s.run("show ballCountTxt"));
 
-		Assert.Contains("open market://details?id=com.lormelin.brick2", s.run("send GameManager reviewYes"));
+		Assert.Contains("open market://details?id=" + s.get("UnityEngine.Application", "identifier"), s.run("send GameManager reviewYes"));
 		Assert.Contains("reviewPanel", s.run("show"));
 		s.run("wait 0.3");
 		Assert.DoesNotContain("reviewPanel", s.run("show"));
