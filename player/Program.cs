@@ -111,7 +111,7 @@ public static class Program
 	// The object of that name, else a number, else the text.
 	static object value(string s)
 	{
-		if (GameObject.Find(s) is GameObject g && g != null)
+		if (GameObject.Find(s) is GameObject g)
 			return g;
 		if (int.TryParse(s, out int i))
 			return i;
