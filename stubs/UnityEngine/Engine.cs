@@ -157,7 +157,17 @@ namespace UnityEngine
 			run(() => mi.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null));
 		}
 
+		// The frame asks every script for Start and Update each frame: each type is searched once.
+		static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+
 		static MethodInfo find(Type t, string name, bool hasValue)
+		{
+			if (!methods.TryGetValue((t, name, hasValue), out MethodInfo mi))
+				methods[(t, name, hasValue)] = mi = search(t, name, hasValue);
+			return mi;
+		}
+
+		static MethodInfo search(Type t, string name, bool hasValue)
 		{
 			for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
