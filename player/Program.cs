@@ -56,10 +56,18 @@ public static class Program
 		{
 			case "send":
 				GameObject target = GameObject.Find(w[1]);
-				if (target == null)
-					Console.WriteLine("no object " + w[1]);
-				else if (w.Length > 3)
-					target.SendMessage(w[2], value(w[3]));
+				object arg = w.Length > 3 ? value(w[3]) : null;
+				string refused = target == null ? "no object " + w[1]
+					: answers.Contains(w[2]) ? "not sent: " + w[2] + " is the answer of the billing or offerwall plug-in, and only the plug-in gives it"
+					: switchedOff(target) || switchedOff(arg as GameObject) ? "not sent: that button is switched off and takes no tap"
+					: null;
+				if (refused != null)
+				{
+					Console.WriteLine(refused);
+					return true;
+				}
+				if (arg != null)
+					target.SendMessage(w[2], arg);
 				else
 					target.SendMessage(w[2]);
 				break;
@@ -101,6 +109,17 @@ public static class Program
 		}
 		frames(1);
 		return !Engine.quitting;
+	}
+
+	// What only the billing and offerwall plug-ins send the game.
+	static readonly string[] answers = { "puchaseComplete", "puchaseFailed", "puchaseCancel", "earned", "contentReady" };
+
+	// NGUI delivers no tap to a button whose message script is off or that has no collider on.
+	static bool switchedOff(GameObject g)
+	{
+		UIButtonMessage button = g?.GetComponent<UIButtonMessage>();
+		BoxCollider box = g?.GetComponent<BoxCollider>();
+		return button != null && (!button.enabled || box == null || !box.enabled);
 	}
 
 	static float number(string s)

@@ -92,7 +92,7 @@ static class Scenes
 		more.getimgs = new UISprite[8];
 		for (int i = 0; i < 8; i++)
 		{
-			GameObject slot = sprite(panel, "slot" + (i + 1), typeof(UIButtonMessage), typeof(UIButtonScale));
+			GameObject slot = sprite(panel, "slot" + (i + 1), typeof(BoxCollider), typeof(UIButtonMessage), typeof(UIButtonScale));
 			sprite(slot, "hot").SetActive(false);
 			more.imgs[i] = slot.GetComponent<UISprite>();
 			more.getimgs[i] = sprite(slot, "get").GetComponent<UISprite>();

@@ -87,8 +87,8 @@ public class BRICK : MonoBehaviour
 			return;
 		}
 
-		isUsed = true;
-		if (type == 11)
+		// a +1 gives one ball, to the first ball that passes it
+		if (type == 11 && !isUsed)
 		{
 			Vars.gameManager.addBall(gameObject);
 		}
@@ -102,5 +102,6 @@ public class BRICK : MonoBehaviour
 			AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_lazer"));
 			Vars.gameManager.Lazer_H(x);
 		}
+		isUsed = true;
 	}
 }

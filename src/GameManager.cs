@@ -933,6 +933,8 @@ public class GameManager : MonoBehaviour
         {
             if (y == 0)
             {
+                if (Vars.bricksArr[x, y])
+                    removeBrick.Add(Vars.bricksArr[x, y]);
                 if (Vars.bricksArr[x, y + 1])
                     removeBrick.Add(Vars.bricksArr[x, y + 1]);
                 if (Vars.bricksArr[x + 1, y])
@@ -944,6 +946,8 @@ public class GameManager : MonoBehaviour
             {
                 if (Vars.bricksArr[x, y - 1])
                     removeBrick.Add(Vars.bricksArr[x, y - 1]);
+                if (Vars.bricksArr[x, y])
+                    removeBrick.Add(Vars.bricksArr[x, y]);
                 if (Vars.bricksArr[x, y + 1])
                     removeBrick.Add(Vars.bricksArr[x, y + 1]);
                 if (Vars.bricksArr[x + 1, y - 1])
@@ -958,6 +962,8 @@ public class GameManager : MonoBehaviour
         {
             if (y == 0)
             {
+                if (Vars.bricksArr[x, y])
+                    removeBrick.Add(Vars.bricksArr[x, y]);
                 if (Vars.bricksArr[x, y + 1])
                     removeBrick.Add(Vars.bricksArr[x, y + 1]);
                 if (Vars.bricksArr[x - 1, y])
@@ -969,6 +975,8 @@ public class GameManager : MonoBehaviour
             {
                 if (Vars.bricksArr[x, y - 1])
                     removeBrick.Add(Vars.bricksArr[x, y - 1]);
+                if (Vars.bricksArr[x, y])
+                    removeBrick.Add(Vars.bricksArr[x, y]);
                 if (Vars.bricksArr[x, y + 1])
                     removeBrick.Add(Vars.bricksArr[x, y + 1]);
                 if (Vars.bricksArr[x - 1, y - 1])
@@ -1230,6 +1238,7 @@ public class GameManager : MonoBehaviour
         }
 
         firstBall = null;
+        isClear = false;
 
         Time.timeScale = Vars.startTimeScale;
 

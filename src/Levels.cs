@@ -16,7 +16,7 @@ public class Levels : Singleton<Levels>
 	// eleven cells per row.
 	public void Load(int stage)
 	{
-		string[] lines = Resources.Load<TextAsset>("levels/" + stage).text.Split('\n', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries);
+		string[] lines = Resources.Load<TextAsset>("levels/" + stage).text.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 		int[] head = numbers(lines[0]);
 		star_1 = head[0];
 		star_2 = head[1];

@@ -38,7 +38,6 @@ public class LoadVars : Singleton<LoadVars>
 		Vars.starCount = 0;
 		for (int i = 0; i < Vars.starArr.Length; i++)
 			Vars.starCount += Vars.starArr[i];
-		PlayerPrefs.SetInt("starCount", Vars.starCount);
 		PlayerPrefs.Save();
 	}
 

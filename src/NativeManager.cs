@@ -4,7 +4,7 @@ using TapjoyUnity;
 public class NativeManager : Singleton<NativeManager>
 {
 	// the progress that LoadVars reads back, besides the stars
-	static string[] saveKeys = {"coin", "hpDown", "addBall", "powerUp", "undo", "colorNum", "snd"};
+	static string[] saveKeys = {"coin", "hpDown", "addBall", "powerUp", "undo", "colorNum", "snd", "multiPoint", "classicBest"};
 
 	void Awake()
 	{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class ObjectPool : Singleton<ObjectPool>
 {
-	List<GameObject> balls = new List<GameObject>();
+	List<GameObject> balls;
 
 	public void init()
 	{

@@ -51,9 +51,14 @@ public class TitleManager : MonoBehaviour
 		exitPanel.SetActive(false);
 		optionPanel.SetActive(false);
 
-		checkCoin();
 		checkDaily();
-		
+		showFigures();
+	}
+
+	// the coins, the sound setting and the figures that Vars holds
+	void showFigures()
+	{
+		checkCoin();
 		setSnd();
 		
 		starCountTxt.text = Vars.starCount.ToString();
@@ -440,6 +445,7 @@ public class TitleManager : MonoBehaviour
 	{
 		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		NativeManager.Instance.gameLoad();
+		showFigures();
 	}
 	
 	void showTapjoy()

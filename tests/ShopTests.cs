@@ -36,6 +36,7 @@ public class ShopTests
 		Assert.Contains("resultTxt \"PUCHASE\\nFAILED!!\\n\\nTRY AGAIN\"", s.run("show resultPanel"));
 		Assert.Contains("shopPanel", s.run("escape\nshow"));
 		Assert.Equal("", s.run("wait 2\nshow resultPanel"));
+		Assert.Contains("not sent: puchaseComplete", s.run("send TitleManager puchaseComplete"));
 		Assert.Contains("coin=10\n", s.run("prefs"));
 
 		pay(s, "Cancelled");
@@ -62,6 +63,7 @@ public class ShopTests
 		pay(s, "Paid");
 		s.run("send GameManager buyCoin buyBtn_3");
 		Assert.Contains("coin=1155", s.run("prefs"));
+		Assert.Contains("not sent: puchaseComplete", s.run("send GameManager puchaseComplete"));
 		Assert.Contains("shopCoinTxt \"1155\"", s.run("show shopCoinTxt"));
 		s.run("wait 2\nescape");
 		Assert.DoesNotContain("shopPanel", s.run("show"));
@@ -102,18 +104,20 @@ public class ShopTests
 	[Fact]
 	public void aSavedGameBringsTheSavedProgressBack()
 	{
-		Session s = title("coin=300\nstar_2=2\nhpDown=4\n");
+		Session s = title("coin=300\nstar_2=2\nhpDown=4\nmultiPoint=4\n");
 		Assert.Contains("saved game written", s.run("send TitleManager gameSave"));
 		pay(s, "Paid");
-		s.run("send TitleManager openShop\nsend TitleManager buyCoin buyBtn_1\nwait 2\nsend TitleManager openOption\nsend TitleManager setSound");
+		s.run("send TitleManager openShop\nsend TitleManager buyCoin buyBtn_1\nwait 2\nsend TitleManager closeShop\nsend TitleManager openOption\nsend TitleManager setSound");
+		s.call("UnityEngine.PlayerPrefs", "SetInt", "multiPoint", 9);
 		Assert.Contains("coin=600", s.run("prefs"));
 
-		s.run("send TitleManager gameLoad");
+		string shown = s.run("send TitleManager gameLoad\nshow TitleManager");
+		Assert.Contains("coinCountTxt \"300\"", shown);
+		Assert.Contains("multiPointTxt \"4\"", shown);
+		Assert.Contains("sndImg [buttonicon_sound_01", shown);
 		Assert.Contains("coin=300", s.run("prefs"));
-		Assert.Equal(300, s.get("Vars", "coin"));
 		Assert.Equal(4, s.get("Vars", "hpDown"));
 		Assert.Equal(2, s.get("Vars", "starCount"));
-		Assert.Equal(0, s.get("Vars", "snd"));
 	}
 
 	[Fact]
@@ -124,6 +128,7 @@ public class ShopTests
 		Assert.Contains("tapjoyBtn [tapjoyBtn (1, 1, 1, 1)] button", s.run("show tapjoyBtn"));
 		Assert.Contains("offerwall shown", s.run("send TitleManager showTapjoy"));
 
+		Assert.Contains("not sent: earned", s.run("send NativeManager earned 500"));
 		s.call("TapjoyUnity.Offerwall", "reportEarned", 40);
 		Assert.Contains("coinCountTxt \"47\"", s.run("wait 0.1\nshow coinCountTxt"));
 		Assert.Contains("coin=47", s.run("prefs"));
@@ -155,7 +160,8 @@ public class ShopTests
 		s.run("send MoreManager getGames " + ids[0] + "2," + ids[1]);
 		shown = s.run("show gamePanel");
 		Assert.Contains("slot1 [" + sprites[0] + " (1, 1, 1, 1)]", shown);
-		Assert.Contains("slot2 [" + sprites[1] + " (0.4, 0.4, 0.4, 1)]\n    get [get (1, 1, 1, 1)]\n", shown);
+		Assert.Contains("slot2 [" + sprites[1] + " (0.4, 0.4, 0.4, 1)] button\n    get [get (1, 1, 1, 1)]\n", shown);
+		Assert.Contains("not sent: that button is switched off", s.run("send MoreManager btnClick slot2"));
 
 		shown = s.run("send MoreManager btnClick slot3");
 		Assert.Contains("open market://details?id=" + ids[2], shown);
@@ -175,9 +181,8 @@ public class ShopTests
 		Assert.Equal(2, Regex.Matches(s.output, "tapjoy scene loaded TITLE\ntapjoy scene changed MORE -> TITLE\n").Count);
 		Assert.Single(Regex.Matches(s.output, "tapjoy scene changed TITLE -> MORE\n"));
 		Assert.Contains("tapjoy scene unloaded TITLE\nscene MORE", s.output);
-
-		object callbacks = Activator.CreateInstance(s.type("TapjoyUnity.TapjoyCallbacksSample"));
-		Assert.Equal("", ((dynamic)callbacks).GetFyberUserId());
+		Assert.Contains("tapjoy scene changed TITLE -> MORE\ntapjoy scenes MORE, active MORE\n", s.output);
+		Assert.Contains("offerwall content requested\ntapjoy user id \"\"\n", s.output);
 	}
 
 	[Fact]

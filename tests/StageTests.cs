@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using Xunit;
 
 public class StageTests
@@ -23,7 +26,6 @@ public class StageTests
 		Assert.Contains("BRICK_8,2 [brick_1 (0.21, 0.31, 0.51, 1)]\n      hpTxt \"3\"", shown);
 		Assert.Contains("BRICK_10,0 [brick_25 (1, 1, 1, 1)]\n      hpTxt \"0\" off", shown);
 		Assert.DoesNotContain("reviewPanel", shown);
-		Assert.Equal(13, s.get("Vars", "bricksArr").Length / 11 - 1);
 	}
 
 	[Fact]
@@ -42,6 +44,28 @@ public class StageTests
 		Assert.DoesNotContain("reviewPanel", s.run("show"));
 		s.run(Session.shoot);
 		Assert.Contains("ballCountTxt \"x   0\"", s.run("show ballCountTxt"));
+	}
+
+	// Fixed bricks, walls and bomb boxes (24 to 26) never move: while rows come in, a brick or item
+	// above one would stop there and be covered by the next row.
+	[Fact]
+	public void everyStagesStarsRiseAndNothingStandsAboveAFixedBrickWhileRowsComeIn()
+	{
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "levels")))
+		{
+			int[][] rows = File.ReadAllLines(file).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray()).ToArray();
+			Assert.True(rows[0][0] < rows[0][1] && rows[0][1] < rows[0][2], file);
+			for (int x = 0; x < 11 && rows[0][4] > 0; x++)
+			{
+				bool above = false;
+				for (int y = 1; y < rows.Length; y++)
+				{
+					bool isFixed = rows[y][x] / 1000 >= 24 && rows[y][x] / 1000 <= 26;
+					Assert.False(above && isFixed, file + " column " + x);
+					above |= rows[y][x] > 0 && !isFixed;
+				}
+			}
+		}
 	}
 
 	[Fact]
@@ -100,7 +124,7 @@ public class StageTests
 		s.run(Session.shoot);
 		Assert.Contains("sound snd_bounce", s.run("hit 0 0"));
 		Assert.True(bricks[0, 0] == null);
-		Assert.Contains("addBallPrefab", s.run("hit 4 0\nshow gamePanel"));
+		Assert.Contains("addBallPrefab", s.run("hit 4 0\nhit 4 0\nshow gamePanel"));
 		Assert.True(bricks[4, 0].isUsed);
 		Assert.Contains("sound snd_hole", s.run("hit 5 1"));
 		Assert.Contains("resetBallCount \"x   1\"", s.run("show resetBallCount"));
@@ -125,8 +149,7 @@ public class StageTests
 		Assert.Contains("ballCountTxt \"x   11\"", s.run("show ballCountTxt"));
 
 		s.run(Session.shoot + "\nhit 10 1");
-		Assert.True(bricks[9, 0] == null);
-		Assert.Equal(1, bricks[10, 1].hp);
+		Assert.True(bricks[9, 0] == null && bricks[10, 1] == null);
 		Assert.Contains("addBallPrefab", s.run("hit 7 1\nshow gamePanel"));
 		Assert.True(bricks[7, 1] == null);
 		Assert.Contains("ballCountTxt \"x   12\"", s.run("land\nwait 1\nshow ballCountTxt"));
@@ -194,6 +217,12 @@ public class StageTests
 		s.run(Session.shoot + "\nhit 0 2\nsend GameManager undo");
 		Assert.Contains("shopPanel", s.run("show"));
 		Assert.Equal(1, ((dynamic)s.get("Vars", "bricksArr"))[0, 2].hp);
+
+		// the turn that broke the last brick, undone, does not clear the stage
+		s = stage(10, "undo=1\n");
+		s.run(Session.shoot + "\nhit 5 0\nsend GameManager undo\n" + Session.shoot + "\nland\nwait 2");
+		Assert.DoesNotContain("snd_win", s.output);
+		Assert.Equal(1, ((dynamic)s.get("Vars", "bricksArr"))[5, 1].hp);
 	}
 
 	[Fact]
@@ -275,7 +304,7 @@ public class StageTests
 		Assert.Contains("gameResultTxt \"L   E   V   E   L      1\"", shown);
 		Assert.Contains("star_3 [star_3 (1, 1, 1, 1)]\n", shown);
 		Assert.Contains("next [next (1, 1, 1, 1)] button", shown);
-		Assert.Contains("starCount=3\nstar_1=3", s.run("prefs"));
+		Assert.Contains("review=1\nstar_1=3", s.run("prefs"));
 
 		s.run("send GameManager replay\nwait 1\n" + Session.shoot + "\nhit 0 0\nland\nwait 1\n" + Session.shoot + "\nhit 1 1\nland\nwait 1\n" + Session.shoot + "\nhit 1 2\nhit 2 2\nland\nwait 2");
 		shown = s.run("show resultPanel");

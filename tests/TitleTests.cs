@@ -40,15 +40,16 @@ public class TitleTests
 	}
 
 	[Theory]
-	[InlineData("daily=3\ncoin=5", "coin=105\ndaily=4", "day4")]
-	[InlineData("daily=6\ncoin=5", "coin=305\ndaily=0", "day7")]
-	[InlineData("daily=5\naddBall=1\npowerUp=2", "addBall=2\ndaily=6", "day6")]
-	public void eachNewDayGrantsTheNextRewardAndTheEighthStartsAgain(string saved, string granted, string checkedDay)
+	[InlineData("daily=3\ncoin=5", "coin=105\ndaily=4", "day4", "shopCoinTxt \"105\"")]
+	[InlineData("daily=6\ncoin=5", "coin=305\ndaily=0", "day7", "shopCoinTxt \"305\"")]
+	[InlineData("daily=5\naddBall=1\npowerUp=2", "addBall=2\ndaily=6", "day6", "shopCoinTxt \"0\"")]
+	public void eachNewDayGrantsTheNextRewardAndTheEighthStartsAgain(string saved, string granted, string checkedDay, string coins)
 	{
 		Session s = new Session("day=260101\n" + saved + "\n");
 		string shown = s.run(Session.toTitle + "\nshow dailyPanel");
 		Assert.Contains(checkedDay + " [" + checkedDay + " (0, 1, 1, 1)]", shown);
 		Assert.StartsWith(granted, s.run("prefs"));
+		Assert.Contains(coins, s.run("send TitleManager openShop\nshow TitleManager"));
 	}
 
 	[Fact]
@@ -88,6 +89,7 @@ public class TitleTests
 		Assert.Contains("STAGE 3 [btnPrefab (1, 1, 1, 1)] button\n        img [stage_02 (1, 1, 1, 1)]\n        star [star (1, 1, 1, 1)] off", shown);
 		Assert.Contains("STAGE 4 [btnPrefab (1, 1, 1, 1)]\n        img [stage_03", shown);
 		Assert.Contains("STAGE 20 [btnPrefab (1, 1, 1, 1)]\n        img [stage_03", shown);
+		Assert.Contains("not sent: that button is switched off", s.run("send \"STAGE 7\" btnClick"));
 
 		Assert.Contains("scene GAME", s.run("send \"STAGE 3\" btnClick"));
 		Assert.Equal(3, s.get("Vars", "selectStage"));

@@ -23,7 +23,7 @@ public class UISprite : MonoBehaviour
 
 public class UILabel : MonoBehaviour
 {
-	public enum Effect { None, Shadow, Outline, Outline8 }
+	public enum Effect { None, Outline8 }
 
 	public string text = "";
 	public Color color = Color.white;

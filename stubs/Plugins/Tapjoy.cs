@@ -1,6 +1,8 @@
-// Stands in for the Tapjoy SDK: the runtime callbacks type, the scene hooks of its Unity bridge,
-// which print the scene events they are given, and the offerwall, which has content once asked
-// and reports currency earned only when a test's own call says so.
+// Stands in for the Tapjoy SDK: the runtime callbacks type, whose subclass in the game it creates
+// and asks for the user id when content is requested; the scene hooks of its Unity bridge, which
+// print the scene events they are given and, on a change, the scenes the bridge reports; and the
+// offerwall, which has content once asked and reports currency earned only when a test's own call
+// says so.
 using System;
 
 namespace TapjoyUnity
@@ -18,6 +20,9 @@ namespace TapjoyUnity
 		public static void requestContent()
 		{
 			Console.WriteLine("offerwall content requested");
+			Type callbacks = Array.Find(typeof(TapjoyRuntimeCallbacks).Assembly.GetTypes(), t => t.IsSubclassOf(typeof(TapjoyRuntimeCallbacks)));
+			if (callbacks != null)
+				Console.WriteLine("tapjoy user id \"" + ((TapjoyRuntimeCallbacks)Activator.CreateInstance(callbacks)).GetFyberUserId() + "\"");
 			contentReady?.Invoke();
 		}
 
@@ -64,6 +69,10 @@ namespace TapjoyUnity.Internal.UnityCompat
 		public static void OnActiveSceneChanged(SceneCompat oldScene, SceneCompat newScene)
 		{
 			Console.WriteLine("tapjoy scene changed " + oldScene.name + " -> " + newScene.name);
+			string names = "";
+			for (int i = 0; i < sceneCount(); i++)
+				names += (i > 0 ? " " : "") + GetSceneAt(i).name;
+			Console.WriteLine("tapjoy scenes " + names + ", active " + GetActiveScene().name);
 		}
 
 		public static void OnSceneLoaded(SceneCompat scene, int mode)

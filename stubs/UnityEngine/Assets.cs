@@ -1,6 +1,6 @@
 // Stands in for the Unity engine's saved settings, resources, sound, animation, colliders and the
-// Android bridge. Sound and animation only say what they would play; colliders only hold what the
-// scripts set on them, since no physics runs here.
+// Android bridge. Sound only says what it would play and animation plays nothing; colliders only
+// hold what the scripts set on them, since no physics runs here.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -79,11 +79,8 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public string played;
-
 		public bool Play(string animation)
 		{
-			played = animation;
 			return true;
 		}
 	}

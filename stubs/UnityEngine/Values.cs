@@ -145,11 +145,6 @@ namespace UnityEngine
 		{
 			return random.Next(min, max);
 		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (float)random.NextDouble() * (max - min);
-		}
 	}
 
 	public static class Time
