@@ -186,6 +186,8 @@ public class GameManager : MonoBehaviour
         isPause = false;
         Vars.pause = false;
         isClear = false;
+        isPowerUp = false;
+        isAdd30 = false;
         if (c != null)
             StopCoroutine(c);
 
@@ -1166,6 +1168,7 @@ public class GameManager : MonoBehaviour
     void makeUndoData()
     {
         UNDO_DATA.ballCount = shotBallCount;
+        UNDO_DATA.score = score;
 
         UNDO_DATA.undoBrick = new int[gridX, gridY];
 
@@ -1239,6 +1242,10 @@ public class GameManager : MonoBehaviour
 
         firstBall = null;
         isClear = false;
+        score = UNDO_DATA.score;
+        scoreTxt.text = score.ToString();
+        starObj.set();
+        starObj.getScore(score);
 
         Time.timeScale = Vars.startTimeScale;
 
@@ -1504,13 +1511,15 @@ public class GameManager : MonoBehaviour
             effectObj.transform.localPosition = continueRemoveArr[i].transform.localPosition;
             brickArr.Remove(continueRemoveArr[i]);
             Destroy(continueRemoveArr[i]);
-            if (brickArr.Count == 0)
+            if (brickArr.Count == 0 && startLine == 0)
             {
                 isClear = true;
                 StartCoroutine(stageClear());
             }
         }
         danger.SetActive(false);
+        if (isClear)
+            yield break;
 
         yield return new WaitForSeconds(1f);
         gameEnd = false;

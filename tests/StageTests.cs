@@ -243,6 +243,14 @@ public class StageTests
 		s.run("send GameManager hpDown");
 		Assert.Contains("shopPanel", s.run("show"));
 		Assert.Contains("coin=50\n", s.run("prefs"));
+
+		// items in use when hpDown clears the stage are free again after a replay
+		s = stage(1, "addBall=2\npowerUp=2\nhpDown=1\n");
+		string items = "\nsend GameManager add30 item_addBall\nsend GameManager powerUp item_powerUp";
+		s.run(items + "\nsend GameManager hpDown\nwait 2\nsend GameManager replay\nwait 1" + items);
+		shown = s.run("show uipanel");
+		Assert.Contains("ballCountTxt \"x   33\"", shown);
+		Assert.Contains("ballPos [ballPos (1, 0, 0, 1)]", shown);
 	}
 
 	[Fact]
