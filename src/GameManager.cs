@@ -40,7 +40,7 @@ public class GameManager : MonoBehaviour
     public GameObject brick_obj;
     public GameObject scoreEff;
     public GameObject addBallPrefab;
-    Vector2 f = new Vector2(0, 0);
+    Vector2 touchPos = new Vector2(0, 0);
 
     int curBallCount = 50;
     List<BallScript> ballList = new List<BallScript>();
@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
     GameObject makeBrick;
     BRICK _makeBrick;
     int makeType = 0;
-    int maekHp = 0;
+    int makeHp = 0;
 
     public GameObject point;    //슈팅 가이드 라인
     public GameObject ballPos;  //슈팅 위치 시작 공
@@ -76,18 +76,18 @@ public class GameManager : MonoBehaviour
     float py = 0;
 
     bool isShot = false;
-    Coroutine c;
+    Coroutine shotRoutine;
 
     int shotBallCount = 0;
     Vector3 makeBallPos = new Vector3(0, 0, 0);
-    int isShotCount;
+    int firedBallCount;
     GameObject makeBall;
     int speedUpTime;
     int removeBallCount;
     GameObject firstBall;
 
     List<GameObject> addBallList = new List<GameObject>();
-    int adballNum;
+    int addBallNum;
 
     public UISprite itemEffect;
     bool isPowerUp = false;
@@ -188,8 +188,8 @@ public class GameManager : MonoBehaviour
         isClear = false;
         isPowerUp = false;
         isAdd30 = false;
-        if (c != null)
-            StopCoroutine(c);
+        if (shotRoutine != null)
+            StopCoroutine(shotRoutine);
 
         ballPos.transform.localPosition = new Vector2(0,-496);
         firstBall = null;
@@ -259,7 +259,7 @@ public class GameManager : MonoBehaviour
                 if (Levels.Instance.cubes[i, startLine + j] > 0)
                 {
                     makeType = Levels.Instance.cubes[i, startLine + j] / 1000;
-                    maekHp = Levels.Instance.cubes[i, startLine + j] % 1000;
+                    makeHp = Levels.Instance.cubes[i, startLine + j] % 1000;
 
                     if (makeType == 1)
                         makeBrick = NGUITools.AddChild(gamePanel, brick_rect);
@@ -281,7 +281,7 @@ public class GameManager : MonoBehaviour
 
 
                     _makeBrick = makeBrick.GetComponent<BRICK>();
-                    _makeBrick.setHp(maekHp);
+                    _makeBrick.setHp(makeHp);
                     _makeBrick.setItem(makeType);
                     _makeBrick.x = i;
                     _makeBrick.y = j;
@@ -340,7 +340,7 @@ public class GameManager : MonoBehaviour
                 if (Levels.Instance.cubes[i, startLine] > 0)
                 {
                     makeType = Levels.Instance.cubes[i, startLine + j] / 1000;
-                    maekHp = Levels.Instance.cubes[i, startLine + j] % 1000;
+                    makeHp = Levels.Instance.cubes[i, startLine + j] % 1000;
 
                     if (makeType == 1)
                         makeBrick = NGUITools.AddChild(gamePanel, brick_rect);
@@ -362,7 +362,7 @@ public class GameManager : MonoBehaviour
 
 
                     _makeBrick = makeBrick.GetComponent<BRICK>();
-                    _makeBrick.setHp(maekHp);
+                    _makeBrick.setHp(makeHp);
                     _makeBrick.setItem(makeType);
                     _makeBrick.x = i;
                     _makeBrick.y = j;
@@ -494,26 +494,26 @@ public class GameManager : MonoBehaviour
 
         if (Input.GetMouseButtonUp(0))
         {
-            f.x = Input.mousePosition.x;
-            f.y = Input.mousePosition.y;
+            touchPos.x = Input.mousePosition.x;
+            touchPos.y = Input.mousePosition.y;
 
-            touchMove(f);
-            touchEnd(f);
+            touchMove(touchPos);
+            touchEnd(touchPos);
         }
 
         if (Input.GetMouseButton(0))
         {
-            f.x = Input.mousePosition.x;
-            f.y = Input.mousePosition.y;
+            touchPos.x = Input.mousePosition.x;
+            touchPos.y = Input.mousePosition.y;
 
-            touchMove(f);
+            touchMove(touchPos);
         }
     }
 
-    private void touchMove(Vector2 f)
+    private void touchMove(Vector2 touchPos)
     {
-        px = (f.x - Screen.width / 2) * (720f * Vars.screenWid / Screen.width);
-        py = (f.y - Screen.height / 2) * (1280f / Screen.height);
+        px = (touchPos.x - Screen.width / 2) * (720f * Vars.screenWid / Screen.width);
+        py = (touchPos.y - Screen.height / 2) * (1280f / Screen.height);
 
         point.transform.localPosition = new Vector2(px, py);
 
@@ -524,7 +524,7 @@ public class GameManager : MonoBehaviour
             {
                 if (point.transform.localPosition.y < 410)
                 {
-                    shotAngle = (57.29578f) * Mathf.Atan2(py - ballPos.transform.localPosition.y, px - ballPos.transform.localPosition.x);
+                    shotAngle = Mathf.Rad2Deg * Mathf.Atan2(py - ballPos.transform.localPosition.y, px - ballPos.transform.localPosition.x);
 
                     shotAngle = Mathf.Clamp(shotAngle, 7, 173);
 
@@ -540,9 +540,9 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    private void touchEnd(Vector2 f)
+    private void touchEnd(Vector2 touchPos)
     {
-        py = (f.y - Screen.height / 2) * (1280f / Screen.height);
+        py = (touchPos.y - Screen.height / 2) * (1280f / Screen.height);
 
         if (point.transform.localPosition.y > ballPos.transform.localPosition.y)
         {
@@ -563,7 +563,7 @@ public class GameManager : MonoBehaviour
 
 
 
-        c = StartCoroutine(shot());
+        shotRoutine = StartCoroutine(shot());
 
     }
 
@@ -576,7 +576,7 @@ public class GameManager : MonoBehaviour
         btnShow(undoBtn);
 
         combo = 0;
-        isShotCount = 0;
+        firedBallCount = 0;
         shotBallCount = curBallCount;
 
         makeUndoData();
@@ -615,14 +615,14 @@ public class GameManager : MonoBehaviour
                 makeBall.GetComponent<UISprite>().color = ColorManager.ballColor[Vars.colorNum];
             }
 
-            isShotCount++;
+            firedBallCount++;
             yield return new WaitForSeconds(Vars.timeStep);
 
         }
         ballPos.transform.localPosition = new Vector2(ballPos.transform.localPosition.x, 2000);
         speedUpTime = 0;
         Invoke("showSpeedUp", 3 * Time.timeScale);
-        c = null;
+        shotRoutine = null;
         makeBall = null;
     }
 
@@ -643,7 +643,7 @@ public class GameManager : MonoBehaviour
         }
         else if (speedUpTime == 2)
         {
-            Time.timeScale = Vars.secondSpeedUTimeScale;
+            Time.timeScale = Vars.secondSpeedUpTimeScale;
         }
 
     }
@@ -696,9 +696,9 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            for (int x = 0; x < 11; x++)
+            for (int x = 0; x < gridX; x++)
             {
-                for (int y = 13; y >= 0; y--)
+                for (int y = gridY - 1; y >= 0; y--)
                 {
                     if (Vars.bricksArr[x, y] != null)
                     {
@@ -800,10 +800,10 @@ public class GameManager : MonoBehaviour
 
         resetBallCount.text = "x   " + removeBallCount;
 
-        if (removeBallCount == isShotCount)
+        if (removeBallCount == firedBallCount)
         {
 
-            if (c == null)
+            if (shotRoutine == null)
             {
                 CancelInvoke();
                 Invoke("resetShot", 0.3f * Time.timeScale);
@@ -869,10 +869,10 @@ public class GameManager : MonoBehaviour
         AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_call"), 1.0f);
 
 
-        if (c != null)
+        if (shotRoutine != null)
         {
-            StopCoroutine(c);
-            c = null;
+            StopCoroutine(shotRoutine);
+            shotRoutine = null;
 
 
         }
@@ -896,7 +896,7 @@ public class GameManager : MonoBehaviour
         go.transform.localPosition = obj.transform.localPosition;
         addBallList.Add(go);
 
-        adballNum++;
+        addBallNum++;
     }
 
     public void ballAdd()
@@ -907,7 +907,7 @@ public class GameManager : MonoBehaviour
 
     public void Lazer_V(int y)
     {
-        for (int i = 0; i < 11; i++)
+        for (int i = 0; i < gridX; i++)
         {
             if (Vars.bricksArr[i, y] != null)
             {
@@ -1094,7 +1094,7 @@ public class GameManager : MonoBehaviour
         }
         
 
-        GameObject go = NGUITools.AddChild(framePanel, hpDownEffect);
+        NGUITools.AddChild(framePanel, hpDownEffect);
 
         int lastArrNum = brickArr.Count;
         List<GameObject> removeBrickArr = new List<GameObject>();
@@ -1227,10 +1227,10 @@ public class GameManager : MonoBehaviour
             return;
         }
         AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_call"), 1.0f);
-        if (c != null)
+        if (shotRoutine != null)
         {
-            StopCoroutine(c);
-            c = null;
+            StopCoroutine(shotRoutine);
+            shotRoutine = null;
 
 
         }
@@ -1265,8 +1265,6 @@ public class GameManager : MonoBehaviour
 
 
 
-        bool isDanger = false;
-        
         danger.SetActive(false);
 
         for (int i = 0; i < addBallList.Count; i++)
@@ -1302,7 +1300,7 @@ public class GameManager : MonoBehaviour
                 if (UNDO_DATA.undoBrick[i,j]>0)
                 {
                     makeType = UNDO_DATA.undoBrick[i, j] / 1000;
-                    maekHp = UNDO_DATA.undoBrick[i, j] % 1000;
+                    makeHp = UNDO_DATA.undoBrick[i, j] % 1000;
 
                     if (makeType == 1)
                         makeBrick = NGUITools.AddChild(gamePanel, brick_rect);
@@ -1324,7 +1322,7 @@ public class GameManager : MonoBehaviour
 
                    
                     _makeBrick = makeBrick.GetComponent<BRICK>();
-                    _makeBrick.setHp(maekHp);
+                    _makeBrick.setHp(makeHp);
                     _makeBrick.setItem(makeType);
                     _makeBrick.x = i;
                     _makeBrick.y = j;

@@ -42,6 +42,6 @@ public class Vars
 
 	public static float startTimeScale = 1f;
 	public static float firstSpeedUpTimeScale = 1.5f;
-	public static float secondSpeedUTimeScale = 2f;
+	public static float secondSpeedUpTimeScale = 2f;
 	public static float timeStep = 0.08f;
 }
