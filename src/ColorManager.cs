@@ -41,9 +41,9 @@ class ColorManager{
 		// This is float division, so an endNum of 0 yields Infinity or NaN rather than an
 		// exception. Example, theme 0 red: (53-144)/255 ≈ -0.357, and with endNum 10 each step is
 		// ≈ -0.036.
-		rStep = (float)rStep / nStep;
-		gStep = (float)gStep / nStep;
-		bStep = (float)bStep / nStep;
+		rStep = rStep / nStep;
+		gStep = gStep / nStep;
+		bStep = bStep / nStep;
 		
 		// Holds a per-step change rather than a shown colour, so channels may be negative; only
 		// alpha is fixed at 1.

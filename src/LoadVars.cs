@@ -5,7 +5,7 @@ public class LoadVars : Singleton<LoadVars>
 	public void Init()
 	{
 		float rate = 16f / 9f;
-		float ratio = (float)Screen.height / (float)Screen.width;
+		float ratio = (float)Screen.height / Screen.width;
 		Vars.screenWid = rate / ratio;
 
 		Vars.coin = PlayerPrefs.GetInt("coin");

@@ -39,13 +39,13 @@ public class MoreManager : MonoBehaviour {
 
 		float rate = 16f/9f; //16:9  
 
-		float ratio = (float)Screen.height/(float)Screen.width;  
+		float ratio = (float)Screen.height/Screen.width;  
 		float stretch = rate/ratio;
 
-		// With 720x1600, stretch is about 0.8, so cw_left = 360*0.8 = 288.
-		float cw_left = Screen.width/2*(720*stretch/Screen.width); // 720*stretch为调整后宽度，除以像素宽度得到缩放值  
-		float cw_right = Screen.height/2*(1280f/Screen.height);
-		closeBtn.transform.localPosition = new Vector3(cw_left,cw_right,0);
+		// With 720x1600, stretch is about 0.8, so rightEdge = 360*0.8 = 288.
+		float rightEdge = Screen.width/2*(720*stretch/Screen.width); // 720*stretch为调整后宽度，除以像素宽度得到缩放值  
+		float topEdge = Screen.height/2*(1280f/Screen.height);
+		closeBtn.transform.localPosition = new Vector3(rightEdge,topEdge,0);
 		bg.transform.localScale = new Vector3(stretch,1,1);
 
 		//if 分辨率差異太大，縮小按鈕
@@ -125,14 +125,14 @@ public class MoreManager : MonoBehaviour {
 
 	void receiveList()
 	{
-		string aaa = "com.lormelin.tetris,com.lormelin.blockpuzzle_1,com.lormelin.block_pop,com.lormelin.blockpuzzle4,com.lormelin.brick2,lormelin.banpick.stitch,com.lormelin.maze,com.lormelin.monster2048,";
-		getGames(aaa);
+		string installedApps = "com.lormelin.tetris,com.lormelin.blockpuzzle_1,com.lormelin.block_pop,com.lormelin.blockpuzzle4,com.lormelin.brick2,lormelin.banpick.stitch,com.lormelin.maze,com.lormelin.monster2048,";
+		getGames(installedApps);
 	}
 
-	public void getGames(string aaa)
+	public void getGames(string installedApps)
 	{
-		Debug.Log (aaa);
-		string [] installed = aaa.Split(',');
+		Debug.Log (installedApps);
+		string [] installed = installedApps.Split(',');
 		for(int i = 0; i < imgs.Length; i++)	
 		{
 			// Whole ids only: "com.lormelin.tetris2" installed leaves "com.lormelin.tetris" as it is.

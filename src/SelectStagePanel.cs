@@ -45,10 +45,10 @@ public class SelectStagePanel : MonoBehaviour
 			GameObject obj_;
 			obj_ = NGUITools.AddChild(btns,btnPrefab);
 			obj_.name = "STAGE " + (i+1).ToString();
-			StageBtn temp = obj_.GetComponent<StageBtn>();
-			temp.stageNum = i+1;
+			StageBtn stageBtn = obj_.GetComponent<StageBtn>();
+			stageBtn.stageNum = i+1;
 			
-			stagebtns[i] = temp;
+			stagebtns[i] = stageBtn;
 			
 			
 			
@@ -60,22 +60,22 @@ public class SelectStagePanel : MonoBehaviour
 			if(star_ > 0)
 			{
 				isMax = false;
-				temp.stageSet(star_,false,false);
+				stageBtn.stageSet(star_,false,false);
 			}
 			else if(!isMax)
 			{
 				isMax = true;
 				idx = i+1;
-				temp.stageSet(star_,false,true);
+				stageBtn.stageSet(star_,false,true);
 			}
 			else
-				temp.stageSet(star_,true,false);
+				stageBtn.stageSet(star_,true,false);
 			
 			
 			if(i >0 && i%4 == 0)
 				firstY -= 170;
 			
-			temp.transform.localPosition = new Vector3(firstX + (i%4) * moveX,firstY,0);
+			stageBtn.transform.localPosition = new Vector3(firstX + (i%4) * moveX,firstY,0);
 		}
 		
 		dragBg.height = Vars.maxStage / 4 * 170;

@@ -20,10 +20,10 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 		            }
 	
 						if (_instance == null) {
-							GameObject tt = new GameObject ();
-							_instance = tt.AddComponent<T> ();
-							tt.name = typeof(T).ToString ();
-							DontDestroyOnLoad (tt);
+							GameObject singleton = new GameObject ();
+							_instance = singleton.AddComponent<T> ();
+							singleton.name = typeof(T).ToString ();
+							DontDestroyOnLoad (singleton);
 						}
 					}
 	

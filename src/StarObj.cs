@@ -21,11 +21,11 @@ public class StarObj : MonoBehaviour
 		starImg_2.color = Color.gray;
 		starImg_3.color = Color.gray;
 
-		float pos_1 = (float)Levels.Instance.star_1 / (float)Levels.Instance.star_3 * 234 - 117;
+		float pos_1 = (float)Levels.Instance.star_1 / Levels.Instance.star_3 * 234 - 117;
 		starImg_1.transform.localPosition = new Vector3(pos_1,32,0);
 
 		
-		float pos_2 = (float)Levels.Instance.star_2 / (float)Levels.Instance.star_3 * 234 - 117;
+		float pos_2 = (float)Levels.Instance.star_2 / Levels.Instance.star_3 * 234 - 117;
 		starImg_2.transform.localPosition = new Vector3(pos_2,32,0);
 
 		starImg_3.transform.localPosition = new Vector3(117,32,0);
@@ -42,7 +42,7 @@ public class StarObj : MonoBehaviour
 		if( score <  Levels.Instance.star_3 && _score >=  Levels.Instance.star_3)
 			starImg_3.color = Color.white;
 
-		fillGuage.fillAmount = (float)_score / (float)Levels.Instance.star_3;
+		fillGuage.fillAmount = (float)_score / Levels.Instance.star_3;
 	}
 
 	public int getStar(int score)

@@ -5,14 +5,14 @@ public class TriggerEnter : MonoBehaviour
 	public int triggerType = 0;
 	
 	
-	void OnTriggerEnter2D(Collider2D colla) 
+	void OnTriggerEnter2D(Collider2D other) 
 	{
 		if(triggerType == 1)
 		{
-			colla.SendMessage("triggerTop");
+			other.SendMessage("triggerTop");
 		}else if(triggerType == 2)
 		{
-			colla.SendMessage("triggerSide");
+			other.SendMessage("triggerSide");
 		}
 	}
 }
